@@ -253,6 +253,7 @@ public class MainUiControl : MonoBehaviour
             {
                 PushManager.Instance.PushPoint("enterPush", "all");
             }
+            ShowNotice();
         }
     }
 

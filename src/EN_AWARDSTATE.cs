@@ -1,0 +1,6 @@
+public enum EN_AWARDSTATE
+{
+    e_UnComplete,
+    e_Complete,
+    e_GetAward
+}

@@ -1,0 +1,5 @@
+public enum EN_MODETYPE
+{
+    E_Normal,
+    E_Infinite
+}

@@ -1,0 +1,7 @@
+namespace LogSystem
+{
+    public static class Logger
+    {
+        public static bool EnableLog;
+    }
+}
