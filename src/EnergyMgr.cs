@@ -36,6 +36,7 @@ public class EnergyMgr
     public void Init()
     {
         m_myData.m_curEnergy = m_myData.m_recoverLimit;
+        Array.Clear(m_timeOverArray, 0, m_timeOverArray.Length);
         m_waited = 0;
         if (PlayerPrefs.HasKey("energy"))
         {
@@ -91,10 +92,13 @@ public class EnergyMgr
         return (int)(RECOVER_TIME - m_waited) % 60;
     }
 
+    /// <summary>
+    /// Progress to the next point; 1 when full (no point to wait for).
+    /// </summary>
     public float GetPercent()
     {
         Settle();
-        return m_waited / RECOVER_TIME;
+        return m_myData.m_curEnergy >= m_myData.m_recoverLimit ? 1f : m_waited / RECOVER_TIME;
     }
 
     public void ShowBuyBoard(string name)

@@ -68,11 +68,11 @@ public class SaveManager
     }
 
     /// <summary>
-    /// Seconds played today: the saved time plus the time played since LoadOnlineData.
+    /// Whole seconds played today: the saved time plus the time played since LoadOnlineData.
     /// </summary>
     public float OnlineTime
     {
-        get { return m_savedOnline + Time.realtimeSinceStartup - m_loadTime; }
+        get { return Mathf.FloorToInt(m_savedOnline + Time.realtimeSinceStartup - m_loadTime); }
     }
 
     /// <summary>

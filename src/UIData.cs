@@ -278,7 +278,7 @@ public class UIData : MonoBehaviour {
         else if (pid == "quguanggao")
         {
             PlayerPrefs.SetInt("showads", 1);
-            GameObject go1 = GameObject.Find("MainCanvas/adsPanel");
+            GameObject go1 = GameObject.Find("MainCanvas").transform.Find("adsPanel").gameObject;
             go1.SetActive(false);
             GameObject go2 = GameObject.Find("MainCanvas/PanelPresent/removeads");
             go2.SetActive(false);

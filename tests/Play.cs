@@ -26,11 +26,15 @@ public abstract class Play : IDisposable
         UnityPlayer.Reset();
     }
 
-    /// <summary>The title scene started (the game data initialised), then the menu scene shown.</summary>
-    protected static Transform Menu()
+    /// <summary>
+    /// The title scene started (the game data initialised), then, after what happens between, the
+    /// menu scene shown.
+    /// </summary>
+    protected static Transform Menu(Action between = null)
     {
         TitleMain title = Scenes.BuildTitle();
         UnityPlayer.Frame();
+        between?.Invoke();
         UnityEngine.Object.Destroy(title.gameObject);
         Transform menu = Scenes.BuildMenu();
         UnityPlayer.Frame();
