@@ -14,13 +14,14 @@ public static class Scenes
         UnityPlayer.Make<Image>(root, "TitleCanvas/MainPanel/startGame");
         UnityPlayer.Make<Text>(root, "TitleCanvas/MainPanel/versionsText");
         UnityPlayer.Make(root, "uief_zhujiemiantexiao");
+        UnityPlayer.Make<EnterGame>(root, "TitleCanvas/MainPanel");
         UnityPlayer.Make<UIData>(null, "UIData");
         TitleMain title = root.gameObject.AddComponent<TitleMain>();
         root.gameObject.SetActive(true);
         return title;
     }
 
-    /// <summary>The menu scene; returns MainCanvas. Sub-menus start hidden.</summary>
+    /// <summary>The menu scene; returns MainCanvas. Sub-menus start hidden, but for the equip screen, which MainFunc hides at Start.</summary>
     public static Transform BuildMenu()
     {
         Transform root = Inactive("MainCanvas");
@@ -85,6 +86,7 @@ public static class Scenes
         new GameObject("UIWeapon").AddComponent<UIWeaponController>();
 
         func.gameObject.SetActive(true);
+        func.equipMenu.SetActive(true);
         root.gameObject.SetActive(true);
         return root;
     }

@@ -18,12 +18,19 @@ public class EquipManager : MonoBehaviour
 
     void OnEnable()
     {
-        vp_TargetEvent.Register(transform.parent, EventName.MAINMENUBACK, MainFunc.back);
+        vp_TargetEvent.Register(transform.parent, EventName.MAINMENUBACK, Back);
     }
 
     void OnDisable()
     {
-        vp_TargetEvent.Unregister(transform.parent, EventName.MAINMENUBACK, MainFunc.back);
+        vp_TargetEvent.Unregister(transform.parent, EventName.MAINMENUBACK, Back);
+    }
+
+    /// <summary>Back to the main menu, and the character model back from its equip pose.</summary>
+    void Back()
+    {
+        vp_GlobalEvent.Send(EventName.EXITEQUIPMODEL);
+        MainFunc.back();
     }
 
     void OnDestroy()

@@ -31,6 +31,18 @@ public class MainFunc : MonoBehaviour
         backButton.onClick.AddListener(OnBack);
     }
 
+    /// <summary>
+    /// The equip screen is active in the scene, so its manager wakes before the menu checks its
+    /// upgrades; it stays shown only when a Start opened it.
+    /// </summary>
+    void Start()
+    {
+        if (m_currentMenu != equipMenu)
+        {
+            equipMenu.SetActive(false);
+        }
+    }
+
     void OnDestroy()
     {
         backButton.onClick.RemoveListener(OnBack);

@@ -10,7 +10,7 @@ using UnityEngine;
 public class MissionManager
 {
     private const string KEY = "MissionGot_";
-    // The energy windows open at these hours of the network time and close two hours later (inclusive).
+    // The energy windows open at these hours of the device clock and close two hours later (inclusive).
     private static readonly int[] m_windowStart = { 12, 18, 21 };
 
     private static MissionManager m_instance;
@@ -165,7 +165,7 @@ public class MissionManager
                 }
                 return owned;
             default:
-                DateTime now = NetTimeManager.Instance.m_netTime;
+                DateTime now = DateTime.Now;
                 DateTime open = now.Date.AddHours(m_windowStart[EnergyWindow(id)]);
                 return now >= open && now <= open.AddHours(2) ? 1 : 0;
         }

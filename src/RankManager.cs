@@ -47,7 +47,8 @@ public class RankManager
             {
                 string[] f = awards[i].Split(':');
                 stage.m_awards[i].objectType = (GameDefine.EN_ObjectType)int.Parse(f[0]);
-                stage.m_awards[i].objectNum = int.Parse(f[1]);
+                stage.m_awards[i].objectId = int.Parse(f[1]);
+                stage.m_awards[i].objectNum = int.Parse(f[2]);
             }
             PowerStages.Add(stage);
         }

@@ -73,6 +73,7 @@ public class BattleTests : Play, IDisposable
         Transform item = rank.transform.Find("grid").GetChild(1), next = rank.transform.Find("grid").GetChild(2);
         Assert.Equal("挑战得分到 3000", Txt(item, "Describe"));
         Assert.Equal(new[] { "X1000", "X10" }, Cells(item.Find("grid")));
+        Assert.Equal("item_2", item.Find("grid").GetChild(2).Find("iconImage").GetComponent<Image>().sprite.texture.name);
         Assert.True(On(item, "getAwardButton"));
         Assert.False(On(item, "uncompleteText"));
         Assert.False(On(item, "completeText"));

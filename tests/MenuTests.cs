@@ -186,9 +186,12 @@ public class MenuTests : Play
     [Fact]
     public void Alerts()
     {
-        Open(() => Array.Fill(EnergyMgr.Instance.m_timeOverArray, 2));
-        MainFunc.gotoEquip();
-        MainFunc.back();
+        Open(() =>
+        {
+            Array.Fill(EnergyMgr.Instance.m_timeOverArray, 2);
+            PlayerDataManager.GetInstance().GoldMoney = 150;
+        });
+        Assert.False(On("PanelBtm/Imagefuc2/equipRedState"));
         foreach (int gold in new[] { 199, 200 })
         {
             PlayerDataManager.GetInstance().GoldMoney = gold;

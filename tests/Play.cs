@@ -19,6 +19,7 @@ public abstract class Play : IDisposable
         GlobalData.m_exitToEquip = GlobalData.m_exitToWeapon = GlobalData.m_exitToShop = false;
         VipManage.GetInstance().SetIsBuyVip(false);
         PopUiManager.GetInstance().m_isReborn = false;
+        NetTimeManager.Instance.m_netTime = default;
     }
 
     public void Dispose()

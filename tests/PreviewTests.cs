@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Menu previews (character, weapon) and the menu slides.</summary>
@@ -44,7 +45,7 @@ public class PreviewTests : Play
         Near(new Vector3(-230, -380, 691), p.localPosition);
         Near(new Vector3(360, 360, 360), p.localScale);
         Assert.Equal(180f, p.localEulerAngles.y);
-        vp_GlobalEvent.Send(EventName.EXITEQUIPMODEL);
+        GameObject.Find("MainCanvas/BackBtn").GetComponent<Button>().onClick.Invoke();
         UnityPlayer.Frames(31);
         Near(Vector3.zero, p.localPosition);
         Near(Vector3.one, p.localScale);

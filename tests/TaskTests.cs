@@ -8,14 +8,14 @@ public class TaskTests : Play
 {
     const string Sync = "Please network to synchronize the local time";
 
-    /// <summary>The menu, then the task screen opened as the menu does; energy windows already taken, so no energy task is claimable.</summary>
-    static Transform Tasks(bool vip = false, int level = 1)
+    /// <summary>The menu, then the task screen opened as the menu does; energy windows already taken unless asked, so no energy task is claimable.</summary>
+    static Transform Tasks(bool vip = false, int level = 1, bool taken = true)
     {
         VipManage.GetInstance().SetIsBuyVip(vip);
         Menu();
         PlayerDataManager.GetInstance().m_playerData.level = level;
         for (int i = 0; i < 3; i++)
-            EnergyMgr.Instance.m_timeOverArray[i] = 2;
+            EnergyMgr.Instance.m_timeOverArray[i] = taken ? 2 : 0;
         GameObject.Find("Menu").GetComponent<MainFunc>().GotoTask();
         UnityPlayer.Frame();
         return GameObject.Find("MissionCanvas").transform;
@@ -129,6 +129,25 @@ public class TaskTests : Play
             Assert.Equal(saved, SaveManager.Instance.getLastGetVipAwardDate());
         }
         Assert.Equal(3000, Gold);
+    }
+
+    /// <summary>A network time of yesterday 21:30 opens no window: the energy rows follow the device clock.</summary>
+    [Fact]
+    public void EnergyRowsFollowDeviceClock()
+    {
+        NetTimeManager.Instance.m_netTime = DateTime.Today.AddDays(-1).AddHours(21.5);
+        EnergyMgr.Instance.AddEnergy(-20);
+        DateTime now = DateTime.Now;
+        Transform ui = Tasks(taken: false);
+        bool open = false;
+        for (int i = 0; i < 3; i++)
+        {
+            DateTime start = DateTime.Today.AddHours(new[] { 12, 18, 21 }[i]);
+            open = now >= start && now <= start.AddHours(2);
+            Assert.Equal(open, On(Row(ui, 1, i + 1), "StatePanel/State2"));
+        }
+        Row(ui, 1, 3).ClickGetAward();
+        Assert.Equal(open ? 20 : 10, EnergyMgr.Instance.m_myData.m_curEnergy);
     }
 
     [Theory]

@@ -52,7 +52,7 @@ public class TitleTests : Play
     {
         TitleMain title = Title();
         if (tap)
-            UnityPlayer.Make<EnterGame>(title.transform, "TitleCanvas/Tap").OnPointerClick(null);
+            title.transform.Find("TitleCanvas/MainPanel").GetComponent<EnterGame>().OnPointerClick(null);
         else
             title.StartGame();
         Assert.Equal("loading", Application.loadedLevelRequest);
