@@ -22,22 +22,19 @@ public class BuyManager
         e_ReBornPre = 33
     }
 
-    private static BuyManager s_instance;
+    private static BuyManager m_instance;
     private readonly Dictionary<EN_KindType, string> m_pids = new Dictionary<EN_KindType, string>
     {
-        { EN_KindType.e_NewBiePre, "xslb" }, { EN_KindType.e_VIPPre, "viptc" }, { EN_KindType.e_BestPre, "lb1" },
-        { EN_KindType.e_TJPre, "lb2" }, { EN_KindType.e_JJPre, "lb3" }, { EN_KindType.e_YellowAK46, "lb4" },
-        { EN_KindType.e_YellowM82A1, "lb5" }, { EN_KindType.e_CheapReborn, "qdj" },
-        { EN_KindType.e_CheapGift, "cztc" }, { EN_KindType.e_ReBornPre, "fhb" }
+        { EN_KindType.e_CheapReborn, "qdj" }, { EN_KindType.e_ReBornPre, "fhb" }
     };
 
     public static BuyManager GetInstance()
     {
-        if (s_instance == null)
+        if (m_instance == null)
         {
-            s_instance = new BuyManager();
+            m_instance = new BuyManager();
         }
-        return s_instance;
+        return m_instance;
     }
 
     public bool IsHavedByKindId(EN_KindType kind)

@@ -3,15 +3,15 @@
 /// </summary>
 public class GuideManager
 {
-    private static GuideManager s_instance;
+    private static GuideManager m_instance;
 
     public static GuideManager Instance()
     {
-        if (s_instance == null)
+        if (m_instance == null)
         {
-            s_instance = new GuideManager();
+            m_instance = new GuideManager();
         }
-        return s_instance;
+        return m_instance;
     }
 
     /// <summary>The activity notice shows only while some activity is open.</summary>

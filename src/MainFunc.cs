@@ -10,7 +10,7 @@ public class MainFunc : MonoBehaviour
     public static GameObject m_currentMenu;
     public static UDActMenu m_activityMenu;
     public static GameObject m_effectMainButton;
-    private static MainFunc s_instance;
+    private static MainFunc m_instance;
 
     public GameObject mainMenu;
     public GameObject equipMenu;
@@ -23,7 +23,7 @@ public class MainFunc : MonoBehaviour
 
     void Awake()
     {
-        s_instance = this;
+        m_instance = this;
         m_mainMenu = mainMenu;
         m_currentMenu = mainMenu;
         m_activityMenu = activityMenu.GetComponent<UDActMenu>();
@@ -82,19 +82,19 @@ public class MainFunc : MonoBehaviour
     public static void gotoEquip()
     {
         vp_GlobalEvent.Send(EventName.GOTOEQUIPUIMODEL);
-        s_instance.OpenMenu(s_instance.equipMenu);
+        m_instance.OpenMenu(m_instance.equipMenu);
     }
 
     public static void gotoWeapon(int slot, int type)
     {
         WeaponDataManager.instance.m_currentDataIndex = type;
-        s_instance.OpenMenu(s_instance.weaponMenu);
+        m_instance.OpenMenu(m_instance.weaponMenu);
         vp_GlobalEvent.Send(EventName.WEAPONUIREFRESH);
     }
 
     public static void gotoShop(GameDefine.EN_GoodType goodType)
     {
-        s_instance.OpenMenu(s_instance.shopMenu);
+        m_instance.OpenMenu(m_instance.shopMenu);
     }
 
     public static void back()

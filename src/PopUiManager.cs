@@ -20,26 +20,24 @@ public class PopUiManager
         e_ABigGold,
         e_NetError,
         e_CustomDialog,
-        e_BuyEnergy,
-        e_Award
+        e_BuyEnergy
     }
 
-    private static PopUiManager s_instance;
+    private static PopUiManager m_instance;
     private readonly List<GameObject> m_pops = new List<GameObject>();
     public bool m_isReborn;
 
     public static PopUiManager GetInstance()
     {
-        if (s_instance == null)
+        if (m_instance == null)
         {
-            s_instance = new PopUiManager();
+            m_instance = new PopUiManager();
         }
-        return s_instance;
+        return m_instance;
     }
 
     /// <summary>
-    /// replace true closes an open popup of the same type and opens a new one; false returns the
-    /// open one when there is one.
+    /// Closes an open popup of the same type and opens a new one (every caller passes replace true).
     /// </summary>
     public GameObject ShowPopUI(EN_PopType type, bool replace)
     {
@@ -47,10 +45,6 @@ public class PopUiManager
         GameObject open = m_pops.Find(p => p.name == type.ToString());
         if (open != null)
         {
-            if (!replace)
-            {
-                return open;
-            }
             RemovePopUI(open);
         }
         GameObject go = Object.Instantiate(Resources.Load("ui/pop/" + type)) as GameObject;

@@ -11,16 +11,16 @@ public class SdkManager
         e_egame
     }
 
-    private static SdkManager s_instance;
+    private static SdkManager m_instance;
     public EN_SdkType m_type = EN_SdkType.e_normal;
 
     public static SdkManager GetInstance()
     {
-        if (s_instance == null)
+        if (m_instance == null)
         {
-            s_instance = new SdkManager();
+            m_instance = new SdkManager();
         }
-        return s_instance;
+        return m_instance;
     }
 
     public void MoreGame()

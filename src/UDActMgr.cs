@@ -21,18 +21,18 @@ public class UDActData
 /// </summary>
 public class UDActMgr
 {
-    private static UDActMgr s_instance;
+    private static UDActMgr m_instance;
     public List<UDActData> m_openActList = new List<UDActData>();
 
     public static UDActMgr Instance
     {
         get
         {
-            if (s_instance == null)
+            if (m_instance == null)
             {
-                s_instance = new UDActMgr();
+                m_instance = new UDActMgr();
             }
-            return s_instance;
+            return m_instance;
         }
     }
 

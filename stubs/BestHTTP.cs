@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using System.Text;
 
 namespace BestHTTP
 {
@@ -22,9 +21,6 @@ namespace BestHTTP
         public HTTPMethods MethodType = HTTPMethods.Get;
         public OnRequestFinishedDelegate Callback;
         public TimeSpan Timeout = TimeSpan.FromSeconds(60);
-
-        /// <summary>Why the last Send failed (its callback got a null response).</summary>
-        public Exception Exception { get; private set; }
 
         public HTTPRequest(Uri uri)
         {
@@ -51,13 +47,13 @@ namespace BestHTTP
                     }
                     using (HttpResponseMessage reply = client.Send(message))
                     {
-                        response = new HTTPResponse((int)reply.StatusCode, reply.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult());
+                        response = new HTTPResponse(reply.Content.ReadAsByteArrayAsync().GetAwaiter().GetResult());
                     }
                 }
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                Exception = e;
+                // A failed request reaches the callback with no response.
             }
             Callback(this, response);
         }
@@ -65,17 +61,10 @@ namespace BestHTTP
 
     public class HTTPResponse
     {
-        public int StatusCode { get; private set; }
         public byte[] Data { get; private set; }
 
-        public string DataAsText
+        public HTTPResponse(byte[] data)
         {
-            get { return Encoding.UTF8.GetString(Data); }
-        }
-
-        public HTTPResponse(int statusCode, byte[] data)
-        {
-            StatusCode = statusCode;
             Data = data;
         }
     }

@@ -83,12 +83,6 @@ public static class ShortcutExtensions
         return new Tween(target, target.eulerAngles, endValue, duration, v => target.eulerAngles = v);
     }
 
-    public static Tween DOLocalMoveX(this Transform target, float endValue, float duration)
-    {
-        Vector3 p = target.localPosition;
-        return new Tween(target, p, new Vector3(endValue, p.y, p.z), duration, v => target.localPosition = new Vector3(v.x, target.localPosition.y, target.localPosition.z));
-    }
-
     /// <summary>Finishes the target's running tweens at once; returns how many.</summary>
     public static int DOComplete(this Transform target)
     {

@@ -21,11 +21,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
             return value.m_value + 1;
         }
 
-        public static ObscuredInt operator --(ObscuredInt value)
-        {
-            return value.m_value - 1;
-        }
-
         public override string ToString()
         {
             return m_value.ToString();
@@ -44,21 +39,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public static implicit operator float(ObscuredFloat value)
         {
             return value.m_value;
-        }
-
-        public static ObscuredFloat operator ++(ObscuredFloat value)
-        {
-            return value.m_value + 1f;
-        }
-
-        public static ObscuredFloat operator --(ObscuredFloat value)
-        {
-            return value.m_value - 1f;
-        }
-
-        public override string ToString()
-        {
-            return m_value.ToString();
         }
     }
 }

@@ -1,7 +1,5 @@
 // Stand-in for SimpleJSON: a read-only JSON node; parsing is handed on to System.Text.Json.
-using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Text.Json;
 
 namespace SimpleJSON
@@ -35,12 +33,6 @@ namespace SimpleJSON
             }
         }
 
-        /// <summary>The index-th array item or object member value.</summary>
-        public JSONNode this[int index]
-        {
-            get { return Children.ElementAt(index); }
-        }
-
         /// <summary>Strings unquoted; anything else as its JSON text.</summary>
         public string Value
         {
@@ -53,50 +45,6 @@ namespace SimpleJSON
             {
                 int v;
                 return int.TryParse(Value, NumberStyles.Integer, CultureInfo.InvariantCulture, out v) ? v : 0;
-            }
-        }
-
-        public float AsFloat
-        {
-            get
-            {
-                float v;
-                return float.TryParse(Value, NumberStyles.Float, CultureInfo.InvariantCulture, out v) ? v : 0f;
-            }
-        }
-
-        public bool AsBool
-        {
-            get
-            {
-                bool v;
-                return bool.TryParse(Value, out v) ? v : !string.IsNullOrEmpty(Value);
-            }
-        }
-
-        public int Count
-        {
-            get { return Children.Count(); }
-        }
-
-        public IEnumerable<string> Keys
-        {
-            get { return m_element.ValueKind == JsonValueKind.Object ? m_element.EnumerateObject().Select(p => p.Name) : Enumerable.Empty<string>(); }
-        }
-
-        public IEnumerable<JSONNode> Children
-        {
-            get
-            {
-                switch (m_element.ValueKind)
-                {
-                    case JsonValueKind.Object:
-                        return m_element.EnumerateObject().Select(p => new JSONNode(p.Value));
-                    case JsonValueKind.Array:
-                        return m_element.EnumerateArray().Select(e => new JSONNode(e));
-                    default:
-                        return Enumerable.Empty<JSONNode>();
-                }
             }
         }
     }

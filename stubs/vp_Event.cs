@@ -35,8 +35,7 @@ public static class vp_GlobalEventInternal
 [Flags]
 public enum vp_TargetEventOptions
 {
-    DontRequireReceiver = 1,
-    RequireReceiver = 2
+    DontRequireReceiver = 1
 }
 
 /// <summary>Callbacks of one delegate type per target object and event name.</summary>
@@ -66,17 +65,12 @@ internal static class vp_TargetEventTable<D> where D : Delegate
         }
     }
 
-    /// <summary>A snapshot of the receivers; throws when none and the options require one.</summary>
-    public static D[] Receivers(object target, string name, vp_TargetEventOptions options)
+    /// <summary>A snapshot of the receivers.</summary>
+    public static D[] Receivers(object target, string name)
     {
         Dictionary<string, List<D>> names;
         List<D> list;
-        D[] receivers = s_targets.TryGetValue(target, out names) && names.TryGetValue(name, out list) ? list.ToArray() : new D[0];
-        if (receivers.Length == 0 && (options & vp_TargetEventOptions.RequireReceiver) != 0)
-        {
-            throw new InvalidOperationException("vp_TargetEvent: '" + name + "' sent to " + target + " requires a receiver but none is registered.");
-        }
-        return receivers;
+        return s_targets.TryGetValue(target, out names) && names.TryGetValue(name, out list) ? list.ToArray() : new D[0];
     }
 }
 
@@ -94,7 +88,7 @@ public static class vp_TargetEvent
 
     public static void Send(object target, string name, vp_TargetEventOptions options = vp_TargetEventOptions.DontRequireReceiver)
     {
-        foreach (Action callback in vp_TargetEventTable<Action>.Receivers(target, name, options))
+        foreach (Action callback in vp_TargetEventTable<Action>.Receivers(target, name))
         {
             callback();
         }
@@ -115,7 +109,7 @@ public static class vp_TargetEvent<T>
 
     public static void Send(object target, string name, T arg, vp_TargetEventOptions options = vp_TargetEventOptions.DontRequireReceiver)
     {
-        foreach (Action<T> callback in vp_TargetEventTable<Action<T>>.Receivers(target, name, options))
+        foreach (Action<T> callback in vp_TargetEventTable<Action<T>>.Receivers(target, name))
         {
             callback(arg);
         }

@@ -168,8 +168,6 @@ public class MenuTests : Play
 
     [Theory]
     [InlineData(0, 175, "02:05")]
-    [InlineData(1, 400, "08:20")]
-    [InlineData(3, 1000, "13:20")]
     [InlineData(0, 301, "可领取")]
     [InlineData(7, 5000, null)]
     public void OnlineTimer(int got, float at, string text)

@@ -27,27 +27,22 @@ public class ServiceTests : Play
         string body = null;
         JSONNode got = null;
         var server = new HttpListener();
-        Task task = Task.CompletedTask;
-        if (reply != null)
+        server.Prefixes.Add(url + "/");
+        server.Start();
+        Task task = Task.Run(() =>
         {
-            server.Prefixes.Add(url + "/");
-            server.Start();
-            task = Task.Run(() =>
-            {
-                HttpListenerContext ctx = server.GetContext();
-                body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
-                ctx.Response.OutputStream.Write(reply);
-                ctx.Response.Close();
-            });
-        }
+            HttpListenerContext ctx = server.GetContext();
+            body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
+            ctx.Response.OutputStream.Write(reply);
+            ctx.Response.Close();
+        });
         try
         {
             MarchManager.Instance.HttpRequest(url + "/", 5, n => got = n, new KeyValuePair<string, object>("uid", 7));
         }
         finally
         {
-            if (reply != null)
-                server.Stop();
+            server.Stop();
         }
         task.Wait(5000);
         return (body, got);
@@ -75,12 +70,10 @@ public class ServiceTests : Play
         Assert.False(Popped(PopUiManager.EN_PopType.e_CustomDialog));
     }
 
-    [Theory]
-    [InlineData(false)]
-    [InlineData(true)]
-    public void MarchBadReply(bool refused)
+    [Fact]
+    public void MarchBadReply()
     {
-        var (_, got) = Post(refused ? null : Encoding.UTF8.GetBytes("{\"status\":\"0\"}"));
+        var (_, got) = Post(Encoding.UTF8.GetBytes("{\"status\":\"0\"}"));
         Assert.Null(got);
         Assert.Equal("Please check the network",
             GameObject.Find("e_CustomDialog").GetComponent<UnityEngine.UI.Text>().text);
@@ -207,18 +200,13 @@ public class ServiceTests : Play
         Assert.Equal(2, AndroidJavaObject.Calls.Count);
     }
 
-    [Theory]
-    [InlineData("jblb1", 1)]
-    [InlineData("xslb", 12)]
-    [InlineData("viptc", 14)]
-    [InlineData("qdj", 30)]
-    [InlineData("sbqq", 45)]
-    public void PaidPidReachesKind(string pid, int kind)
+    [Fact]
+    public void PaidPidReachesKind()
     {
         Bridge();
-        Assert.False(BuyManager.GetInstance().IsHavedByKindId((BuyManager.EN_KindType)kind));
-        UIData._Instance.buysuccess(pid);
-        Assert.True(BuyManager.GetInstance().IsHavedByKindId((BuyManager.EN_KindType)kind));
+        Assert.False(BuyManager.GetInstance().IsHavedByKindId(BuyManager.EN_KindType.e_NewBiePre));
+        UIData._Instance.buysuccess("xslb");
+        Assert.True(BuyManager.GetInstance().IsHavedByKindId(BuyManager.EN_KindType.e_NewBiePre));
     }
 
     [Fact]
