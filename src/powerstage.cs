@@ -1,5 +1,5 @@
 /// <summary>
-/// Ranking power stages: point = score to reach, awards = "objectType:num" pairs split by ';'.
+/// Ranking power stages: point = score to reach, awards = "objectType:objectId:num" triples split by ';'.
 /// </summary>
 public class powerstage : CSVReader
 {
