@@ -23,6 +23,8 @@ public class DrogWeaponController : MonoBehaviour, IBeginDragHandler, IDragHandl
         {
             m_UIWeaponController = uiWeapon.GetComponent<UIWeaponController>();
         }
+        // The first OnEnable comes before this lookup, so the first show resets the pose here.
+        OnEnable();
     }
 
     public void OnBeginDrag(PointerEventData eventData)

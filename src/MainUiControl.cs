@@ -492,6 +492,7 @@ public class MainUiControl : MonoBehaviour
             if (SaveManager.Instance.OnlineStates[i] == SaveManager.EN_OnlineStateType.Waiting)
             {
                 m_onlineTipGo.SetActive(true);
+                m_timeGo.SetActive(true);
                 m_onlineTimeText.text = "可领取";
                 break;
             }
@@ -529,6 +530,7 @@ public class MainUiControl : MonoBehaviour
                     else if (SaveManager.Instance.OnlineStates[i] == SaveManager.EN_OnlineStateType.Ready)
                     {
                         isTiming = true;
+                        m_timeGo.SetActive(true);
                         m_timeValue = SaveManager.Instance.m_onlineCondition[i] - SaveManager.Instance.OnlineTime;
                         // m_timeValue is in seconds. For example 125 shows as 02:05.
                         m_onlineTimeText.text = string.Format("{0}:{1}", ((int)(m_timeValue / 60)).ToString("00"), (m_timeValue % 60).ToString("00"));

@@ -114,7 +114,7 @@ public class MarchManager
         //添加通用参数
         foreach (KeyValuePair<string, object> item in parameters)
         {
-            if (item.Value.ToString() != null)
+            if (item.Value != null)
             {
                 request.AddField(item.Key.ToString(), item.Value.ToString());
             }
@@ -140,15 +140,15 @@ public class MarchManager
         JSONNode jsonNode = null;
         try
         {
-            // The response body must be zlib-compressed; any decompress, parse or callback
-            // exception shows the network popup.
+            // The response body must be zlib-compressed; no reply, or a decompress or parse
+            // exception, shows the network popup and the callback gets null.
             string strdata = Ionic.Zlib.ZlibStream.UncompressString(response.Data);
             jsonNode = JSONNode.Parse(strdata);
-            m_action.Invoke(jsonNode);
         }
         catch
         {
             PopUiManager.GetInstance().ShowPresentPopUI(PopUiManager.EN_PopType.e_CustomDialog, "Please check the network");
         }
+        m_action.Invoke(jsonNode);
     }
 }

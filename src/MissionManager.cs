@@ -54,8 +54,7 @@ public class MissionManager
     }
 
     /// <summary>
-    /// Recomputes progress and state; the rewards are read again from the table, so a list doubled
-    /// by MissionModel.clickgetsuccess does not stay doubled.
+    /// Recomputes progress and state; the rewards are read again from the table.
     /// </summary>
     public void RefreshCurrentMission(MissionDataManager.EN_MissionType type)
     {

@@ -142,10 +142,11 @@ public class MissionModel : MonoBehaviour
 
     public void clickgetsuccess()
     {
-        // The new instance is discarded by the assignment; content shares m_content's objList, so
-        // the doubling below also changes the stored list.
+        // The new instance is discarded by the assignment; objList is copied, so the doubling below
+        // leaves m_content's rewards as they are.
         MissionDataManager.STR_MissionContent content = new MissionDataManager.STR_MissionContent();
         content = m_content;
+        content.objList = new System.Collections.Generic.List<GameDefine.ObjectInfo>(m_content.objList);
         for (int k = 0; k < content.objList.Count; k++)
         {
             GameDefine.ObjectInfo OM = content.objList[k];

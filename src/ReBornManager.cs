@@ -95,13 +95,13 @@ public class ReBornManager : MonoBehaviour
                 {
                     RemoveSelf();
                     AfterReborn();
+                    PlayerDataManager.GetInstance().BattleOver();
                     GameStatistics.ResetData();
                     GlobalData.m_nextScene = "MenuScene";
                     GlobalData.m_isExitFormBattle = true;
                     Application.LoadLevel("loading");
                     PauseGameManager.Instance().ResumeGame();
                     AudioMusicManager.ClearPool();
-                    PlayerDataManager.GetInstance().BattleOver();
                 }
             }
         }
@@ -145,7 +145,6 @@ public class ReBornManager : MonoBehaviour
                     Application.LoadLevel("loading");
                     PauseGameManager.Instance().ResumeGame();
                     AudioMusicManager.ClearPool();
-                    PlayerDataManager.GetInstance().BattleOver();
                 }
                 break;
             case (int)BuyManager.EN_KindType.e_ReBornPre:

@@ -10,8 +10,8 @@ using BestHTTP;
 public class TitleMain : MonoBehaviour {
 
     /// <summary>
-    /// Android activity handle, set only once on Android; GoHelp calls into it and has nothing to
-    /// call elsewhere.
+    /// Android activity handle, set only once on Android; GoHelp calls into it and does nothing
+    /// elsewhere.
     /// </summary>
     public static AndroidJavaObject jaro;
 
@@ -112,6 +112,7 @@ public class TitleMain : MonoBehaviour {
             initGameData();
             m_isInit = false;
         }
+        m_gameVersion.text = FunctionSwitch.GAME_CONFIG.get(0, "gameversion");
     }
 
     public void initGameData()
@@ -170,8 +171,6 @@ public class TitleMain : MonoBehaviour {
                 vp_GlobalEvent<bool>.Send(EventName.EFFECT, true);
             }
         }
-
-        m_gameVersion.text = FunctionSwitch.GAME_CONFIG.get(0, "gameversion");
     }
 
     #region button click
@@ -200,7 +199,10 @@ public class TitleMain : MonoBehaviour {
 
     public void GoHelp()
     {
-        jaro.Call("EgameTest");
+        if (jaro != null)
+        {
+            jaro.Call("EgameTest");
+        }
     }
     #endregion
 

@@ -153,7 +153,7 @@ public class UIData : MonoBehaviour {
     public bool Probability(int id)
     {
         int probabilityArgument = UnityEngine.Random.Range(1, 101);
-        if (probabilityArgument < id)
+        if (probabilityArgument <= id)
         {
 
             return true;

@@ -86,6 +86,7 @@ public class UIPlayerController : MonoBehaviour
 
     public void OnDrop(PointerEventData eventData)
     {
+        m_rotation.y = m_lastpoint.x - eventData.position.x;
         m_animator.transform.Rotate(m_rotation);
     }
 
@@ -167,9 +168,15 @@ public class UIPlayerController : MonoBehaviour
 
     void OnEnable()
     {
-        // Registered on enable but removed only on destroy, so enabling the object more than once
-        // registers these handlers again.
+        // Registered on enable and removed on disable, so they stay one each across repeated
+        // enable and disable.
         vp_GlobalEvent.Register(EventName.GOTOEQUIPUIMODEL, ChangePlayerModel);
         vp_GlobalEvent.Register(EventName.EXITEQUIPMODEL, ResetPlayerModel);
+    }
+
+    void OnDisable()
+    {
+        vp_GlobalEvent.Unregister(EventName.GOTOEQUIPUIMODEL, ChangePlayerModel);
+        vp_GlobalEvent.Unregister(EventName.EXITEQUIPMODEL, ResetPlayerModel);
     }
 }

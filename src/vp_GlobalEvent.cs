@@ -82,7 +82,7 @@ public static class vp_GlobalEvent
 		List<vp_GlobalCallback> list = (List<vp_GlobalCallback>)m_Callbacks[name];
 		if (list != null)
 		{
-			foreach (vp_GlobalCallback callback in list)
+			foreach (vp_GlobalCallback callback in list.ToArray())
 				callback();
 			return;
 		}
@@ -178,7 +178,7 @@ public static class vp_GlobalEvent<T>
 		List<vp_GlobalCallback<T>> list = (List<vp_GlobalCallback<T>>)m_Callbacks[name];
 		if (list != null)
 		{
-			foreach (vp_GlobalCallback<T> callback in list)
+			foreach (vp_GlobalCallback<T> callback in list.ToArray())
 				callback(arg1);
 			return;
 		}
@@ -277,7 +277,7 @@ public static class vp_GlobalEvent<T, U>
 		List<vp_GlobalCallback<T, U>> list = (List<vp_GlobalCallback<T, U>>)m_Callbacks[name];
 		if (list != null)
 		{
-			foreach (vp_GlobalCallback<T, U> callback in list)
+			foreach (vp_GlobalCallback<T, U> callback in list.ToArray())
 				callback(arg1, arg2);
 			return;
 		}
@@ -379,7 +379,7 @@ public static class vp_GlobalEvent<T, U, V>
 		List<vp_GlobalCallback<T, U, V>> list = (List<vp_GlobalCallback<T, U, V>>)m_Callbacks[name];
 		if (list != null)
 		{
-			foreach (vp_GlobalCallback<T, U, V> callback in list)
+			foreach (vp_GlobalCallback<T, U, V> callback in list.ToArray())
 				callback(arg1, arg2, arg3);
 			return;
 		}
@@ -473,7 +473,7 @@ public static class vp_GlobalEventReturn<R>
 		if (list != null)
 		{
 			R retval = default(R);
-			foreach (vp_GlobalCallbackReturn<R> callback in list)
+			foreach (vp_GlobalCallbackReturn<R> callback in list.ToArray())
 				retval = callback();
 			return retval;
 		}

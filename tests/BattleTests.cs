@@ -229,8 +229,7 @@ public class BattleTests : Play, IDisposable
         Assert.Equal(new[] { endless ? EventName.ENDLESS_BOARD : EventName.POPFAILBOARD }, heard);
         Assert.Equal(fails + (endless ? 0 : 1), GlobalData.m_totalBattleFaile);
         Assert.Equal(cancel, PlayerDataManager.GetInstance().m_IsGameOver);
-        if (cancel)
-            Assert.Equal(1100, PlayerDataManager.GetInstance().GoldMoney);
+        Assert.Equal(1100, PlayerDataManager.GetInstance().GoldMoney);
     }
 
     [Fact]

@@ -182,8 +182,8 @@ public class ServiceTests : Play
         Assert.True(UIData.isNewDay());
         Assert.False(UIData.isNewDay());
         Assert.Contains(DateTime.Now.ToLongDateString(), PlayerPrefs.GetString("AllDay"));
-        Assert.True(d.Probability(101));
-        Assert.False(d.Probability(1));
+        Assert.True(d.Probability(100));
+        Assert.False(d.Probability(0));
     }
 
     [Fact]
@@ -267,6 +267,15 @@ public class ServiceTests : Play
         vp_GlobalEvent<int, string, bool>.Send(n + 3, 1, "a", true);
         Assert.Equal(4, got.Count);
         Assert.Throws<InvalidOperationException>(() => vp_GlobalEvent.Unregister(n + "x", c0));
+
+        // A listener that leaves while the event is sent: the others still hear it.
+        vp_GlobalCallback<int> once = null;
+        once = a => vp_GlobalEvent<int>.Unregister(n + 1, once);
+        vp_GlobalEvent<int>.Register(n + 1, once);
+        vp_GlobalEvent<int>.Register(n + 1, c1);
+        vp_GlobalEvent<int>.Send(n + 1, 2);
+        vp_GlobalEvent<int>.Send(n + 1, 3);
+        Assert.Equal(new[] { "1:2", "1:3" }, got.GetRange(4, 2));
     }
 
     [Fact]
