@@ -93,7 +93,7 @@ public class MainUiControl : MonoBehaviour
         DetailButtonObject.SetActive(true);
         // Registered in Awake and released in OnDestroy, so the back-button switch still works
         // while the menu is disabled.
-        vp_GlobalEvent<int>.Register(EventName.CHANGEBUTTONTOBACK, new vp_GlobalCallback<int>(changeButtonBack));
+        vp_GlobalEvent<int>.Register(EventName.CHANGEBUTTONTOBACK, changeButtonBack);
 
         m_onlineButton = transform.Find("PanelPresent/OnlineTimeButton").GetComponent<Button>();
         m_onlineTipGo = transform.Find("PanelPresent/OnlineTimeButton/TipImg").gameObject;

@@ -60,12 +60,12 @@ public class MarchManager
             string marchlock = node["marchlock"].Value;
             // Rule, award and state fields are read only when marchlock is exactly "open";
             // otherwise they keep their previous values.
-            m_isMarchunlock = marchlock == "open" ? true : false;
+            m_isMarchunlock = marchlock == "open";
             if (m_isMarchunlock)
             {
                 m_marchRule = node["ruledesc"].Value;
                 m_marchAward = node["marchaward"].Value;
-                m_isMarchPrecess = node["marchstate"].Value == "process" ? true : false;
+                m_isMarchPrecess = node["marchstate"].Value == "process";
             }
         }
     }
@@ -116,7 +116,7 @@ public class MarchManager
         {
             if (item.Value != null)
             {
-                request.AddField(item.Key.ToString(), item.Value.ToString());
+                request.AddField(item.Key, item.Value.ToString());
             }
         }
 

@@ -22,13 +22,13 @@ public class ReBornManager : MonoBehaviour
 
     void Awake()
     {
-        vp_GlobalEvent.Register(EventName.BUYSTATE, new vp_GlobalCallback(SetBuyState));
+        vp_GlobalEvent.Register(EventName.BUYSTATE, SetBuyState);
         m_rebornTime = transform.Find("PanelBg/ImageBg/rebornClock/clockTime").GetComponent<Text>();
         m_button = transform.Find("PanelBg/ImageBg/ButtonReborn").GetComponent<Button>();
         m_firstButton = transform.Find("PanelBg/ImageBg/ButtonFirstReborn").GetComponent<Button>();
         // True until the saved key "GameFirstReBorn" is set to something other than 0, which
         // selects the cheap first revive offer.
-        m_first = PlayerPrefs.GetInt("GameFirstReBorn", 0) == 0 ? true : false;
+        m_first = PlayerPrefs.GetInt("GameFirstReBorn", 0) == 0;
         m_desText = transform.Find("PanelBg/ImageBg/curebag/TextIntro").GetComponent<Text>();
     }
 
@@ -52,7 +52,7 @@ public class ReBornManager : MonoBehaviour
 
     void OnDestroy()
     {
-        vp_GlobalEvent.Unregister(EventName.BUYSTATE, new vp_GlobalCallback(SetBuyState));
+        vp_GlobalEvent.Unregister(EventName.BUYSTATE, SetBuyState);
     }
 
 

@@ -124,7 +124,7 @@ public class TitleMain : MonoBehaviour {
         ItemManager.instance.initItems();
         // A first launch builds default player data and marks the save; later launches load the
         // stored data.
-        if (((int)SaveManager.Instance.LoadFirstGame()) == 0)  //初始化新档用
+        if (SaveManager.Instance.LoadFirstGame() == 0)  //初始化新档用
         {
             //第一次打开游戏
             GlobalData.m_isNewPlayer = true;

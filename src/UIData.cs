@@ -126,10 +126,10 @@ public class UIData : MonoBehaviour {
 
     public static bool isNewDay()//判断是否是新的一天
     {
-        if (!PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString().ToString()))
+        if (!PlayerPrefs.GetString("AllDay").Contains(DateTime.Now.ToLongDateString()))
         { 
             string s = PlayerPrefs.GetString("AllDay");
-            PlayerPrefs.SetString("AllDay", s + '/' + DateTime.Now.ToLongDateString().ToString());
+            PlayerPrefs.SetString("AllDay", s + '/' + DateTime.Now.ToLongDateString());
             return true;
         }        
         else
