@@ -169,7 +169,7 @@ public class MainUiControl : MonoBehaviour
     {
         AudioMusicManager.PlayEffectByID("UI_button");
         m_settingObject.SetActive(false);
-        GameObject cdKeyBoard = Instantiate(Resources.Load("common/CdKeyBoard")) as GameObject;
+        Instantiate(Resources.Load("common/CdKeyBoard"));
     }
 
 

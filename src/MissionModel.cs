@@ -142,28 +142,22 @@ public class MissionModel : MonoBehaviour
 
     public void clickgetsuccess()
     {
-        // The new instance is discarded by the assignment; objList is copied, so the doubling below
-        // leaves m_content's rewards as they are.
-        MissionDataManager.STR_MissionContent content = new MissionDataManager.STR_MissionContent();
-        content = m_content;
+        // objList is copied, so the doubling below leaves m_content's rewards as they are.
+        MissionDataManager.STR_MissionContent content = m_content;
         content.objList = new System.Collections.Generic.List<GameDefine.ObjectInfo>(m_content.objList);
         for (int k = 0; k < content.objList.Count; k++)
         {
-            GameDefine.ObjectInfo OM = content.objList[k];
-            print(OM.objectType.ToString());
-            GameDefine.ObjectInfo OM1 = content.objList[k];
-            print(OM1.objectId.ToString());
-            GameDefine.ObjectInfo OM2 = content.objList[k];
-            print(OM2.objectNum.ToString());
+            GameDefine.ObjectInfo info = content.objList[k];
+            print(info.objectType.ToString());
+            print(info.objectId.ToString());
+            print(info.objectNum.ToString());
 
-            GameDefine.ObjectInfo OM3 = new GameDefine.ObjectInfo();
-            OM3 = content.objList[k];
             // Empty slots (-1) keep their marker so they stay hidden; a reward of 5 becomes 10.
-            if ((int)(OM3.objectNum) >= 0)
+            if (info.objectNum >= 0)
             {
-                OM3.objectNum = (int)(OM3.objectNum) * 2;
+                info.objectNum = info.objectNum * 2;
             }
-			content.objList[k] = OM3;
+			content.objList[k] = info;
         }
        
         vp_TargetEvent<MissionDataManager.STR_MissionContent>.Send(transform.parent.parent.parent.parent, EventName.MISSIONRECEIVEAWARD, content, vp_TargetEventOptions.DontRequireReceiver);

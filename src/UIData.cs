@@ -164,7 +164,6 @@ public class UIData : MonoBehaviour {
     public void buysuccess(string pid)
     {
         print("支付成功");
-        GameObject go = GameObject.Find("Menu");
         if (pid == "jblb1")
         {
             SdkManager.GetInstance().BuyCallBack("1", "1", "0", "0", "0");
