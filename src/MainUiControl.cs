@@ -178,9 +178,9 @@ public class MainUiControl : MonoBehaviour
     /// 0 sets the back button to its detail-panel look; 1 restores the normal look and resets the
     /// animations and panels. Other values are ignored.
     /// </summary>
-    void changeButtonBack(int para1)
+    void changeButtonBack(int state)
     {
-        switch (para1)
+        switch (state)
         {
             case 0:
                 {

@@ -13,7 +13,7 @@ public class TitleMain : MonoBehaviour {
     /// Android activity handle, set only once on Android; GoHelp calls into it and does nothing
     /// elsewhere.
     /// </summary>
-    public static AndroidJavaObject jaro;
+    public static AndroidJavaObject m_currentActivity;
 
     /// <summary>
     /// Static so the one-time setup runs only on the first visit to the title scene, not on every
@@ -95,7 +95,7 @@ public class TitleMain : MonoBehaviour {
             if (Application.platform == RuntimePlatform.Android)
             {
                 AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                jaro = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                m_currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
             }
             m_isSdk = false;
         } 
@@ -199,9 +199,9 @@ public class TitleMain : MonoBehaviour {
 
     public void GoHelp()
     {
-        if (jaro != null)
+        if (m_currentActivity != null)
         {
-            jaro.Call("EgameTest");
+            m_currentActivity.Call("EgameTest");
         }
     }
     #endregion

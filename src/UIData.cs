@@ -277,10 +277,10 @@ public class UIData : MonoBehaviour {
         else if (pid == "quguanggao")
         {
             PlayerPrefs.SetInt("showads", 1);
-            GameObject go1 = GameObject.Find("MainCanvas").transform.Find("adsPanel").gameObject;
-            go1.SetActive(false);
-            GameObject go2 = GameObject.Find("MainCanvas/PanelPresent/removeads");
-            go2.SetActive(false);
+            GameObject adsPanel = GameObject.Find("MainCanvas").transform.Find("adsPanel").gameObject;
+            adsPanel.SetActive(false);
+            GameObject removeAdsButton = GameObject.Find("MainCanvas/PanelPresent/removeads");
+            removeAdsButton.SetActive(false);
         }
     }
 

@@ -209,14 +209,14 @@ public static class vp_GlobalEvent<T, U>
 		if (callback == null)
 			throw new ArgumentNullException("callback");
 
-		List<vp_GlobalCallback<T, U>> list1 = (List<vp_GlobalCallback<T, U>>)m_Callbacks[name];
-		if (list1 == null)
+		List<vp_GlobalCallback<T, U>> list = (List<vp_GlobalCallback<T, U>>)m_Callbacks[name];
+		if (list == null)
 		{
-			list1 = new List<vp_GlobalCallback<T, U>>();
-			m_Callbacks.Add(name, list1);
+			list = new List<vp_GlobalCallback<T, U>>();
+			m_Callbacks.Add(name, list);
 		}
 
-		list1.Add(callback);
+		list.Add(callback);
 
 	}
 
@@ -233,10 +233,10 @@ public static class vp_GlobalEvent<T, U>
 		if (callback == null)
 			throw new ArgumentNullException("callback");
 
-		List<vp_GlobalCallback<T, U>> list2 = (List<vp_GlobalCallback<T, U>>)m_Callbacks[name];
-		if (list2 != null)
+		List<vp_GlobalCallback<T, U>> list = (List<vp_GlobalCallback<T, U>>)m_Callbacks[name];
+		if (list != null)
 		{
-			list2.Remove(callback);
+			list.Remove(callback);
 			return;
 		}
 
@@ -308,14 +308,14 @@ public static class vp_GlobalEvent<T, U, V>
 		if (callback == null)
 			throw new ArgumentNullException("callback");
 
-		List<vp_GlobalCallback<T, U, V>> list1 = (List<vp_GlobalCallback<T, U, V>>)m_Callbacks[name];
-		if (list1 == null)
+		List<vp_GlobalCallback<T, U, V>> list = (List<vp_GlobalCallback<T, U, V>>)m_Callbacks[name];
+		if (list == null)
 		{
-			list1 = new List<vp_GlobalCallback<T, U, V>>();
-			m_Callbacks.Add(name, list1);
+			list = new List<vp_GlobalCallback<T, U, V>>();
+			m_Callbacks.Add(name, list);
 		}
 
-		list1.Add(callback);
+		list.Add(callback);
 
 	}
 
@@ -332,10 +332,10 @@ public static class vp_GlobalEvent<T, U, V>
 		if (callback == null)
 			throw new ArgumentNullException("callback");
 
-		List<vp_GlobalCallback<T, U, V>> list2 = (List<vp_GlobalCallback<T, U, V>>)m_Callbacks[name];
-		if (list2 != null)
+		List<vp_GlobalCallback<T, U, V>> list = (List<vp_GlobalCallback<T, U, V>>)m_Callbacks[name];
+		if (list != null)
 		{
-			list2.Remove(callback);
+			list.Remove(callback);
 			return;
 		}
 
