@@ -222,11 +222,11 @@ public class MainUiControl : MonoBehaviour
             // first. For example 1103005 gives 1103, and 1103 - 1101 gives weapon index 2.
             if (PlayerDataManager.GetInstance().GetFirstWeaponIDs() > 9999)
             {
-                n_weaponID = PlayerDataManager.GetInstance().GetFirstWeaponIDs() / 1000 - 1101;
+                n_weaponID = PlayerDataManager.GetInstance().GetFirstWeaponIDs() / 1000 - WeaponDataManager.FIRST_WEAPON_ID;
             }
             else
             {
-                n_weaponID = PlayerDataManager.GetInstance().GetFirstWeaponIDs() - 1101;
+                n_weaponID = PlayerDataManager.GetInstance().GetFirstWeaponIDs() - WeaponDataManager.FIRST_WEAPON_ID;
             }
 
             MainFunc.gotoWeapon(0, n_weaponID);

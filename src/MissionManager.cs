@@ -155,7 +155,7 @@ public class MissionManager
                 return PlayerDataManager.GetInstance().GetPlayerLevel();
             case MissionDataManager.EN_missionConditionId.e_ownWeapons:
                 int owned = 0;
-                for (int gun = 1101; gun <= 1110; gun++)
+                for (int gun = WeaponDataManager.FIRST_WEAPON_ID; gun < WeaponDataManager.FIRST_WEAPON_ID + WeaponDataManager.WEAPON_TYPE_NUM; gun++)
                 {
                     if (!WeaponDataManager.instance.IsNoHaveGunById(gun))
                     {

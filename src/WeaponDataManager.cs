@@ -11,7 +11,7 @@ public class WeaponDataManager
 
     public const int WEAPON_TYPE_NUM = 10;
     public const int WEAPONPARTALLNUM = 4;
-    private const int FIRST_WEAPON_ID = 1101;
+    public const int FIRST_WEAPON_ID = 1101;
 
     public static readonly WeaponDataManager instance = new WeaponDataManager();
 
